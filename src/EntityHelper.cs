@@ -117,5 +117,20 @@ namespace LorvoVio.EntityBase
             set => _dayTimeMSFmt = value;
         }
 
+        /// <summary>
+        /// 实体基类列的位置（Column.Position），负数从表尾倒数
+        /// </summary>
+        public enum ColPositionConst
+        {
+            Id = 1,
+            DisplayOrder = -17,
+            CreatorId = -16,
+            CreatedTime = -15,
+            UpdaterId = -14,
+            UpdatedTime = -13,
+            DeleterId = -12,
+            DeletedTime = -11,
+        }
+
 	}
 }

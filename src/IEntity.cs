@@ -1,4 +1,3 @@
-using LorvoVio.Utils.Extensions.More;
 using LorvoVio.Utils.Extensions.StringExtension;
 using LorvoVio.Utils.Extensions.TypeExtension;
 using System;

@@ -5,6 +5,13 @@ using System.Linq;
 namespace LorvoVio.EntityBase
 {
     /// <summary>
+    /// 树化实体标记接口
+    /// </summary>
+    public interface ITreeEntityBase
+    {
+    }
+
+    /// <summary>
     /// 树化实体基类，可用于标记树化实体和提供树化实体的常用操作。
     /// <br/>【注意故意不设计成IEnumerable，防止如用于 Serilize 等的枚举的传染性性能损耗】
     /// </summary>

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using FreeSql;
 using LorvoVio.Utils;
 using LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension;
-using LorvoVio.EntityBase.Extensions.FreeSqlSimulateTreeExtension;
 
 namespace LorvoVio.EntityBase.Extensions.FreeSqlExtension
 {

@@ -1,14 +1,11 @@
 using FreeSql;
-using LorvoVio.EntityBase.Entities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using LorvoVio.Utils.Responses;
 using LorvoVio.Utils.Exceptions;
-using LorvoVio.EntityBase.Common;
 
 namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 {
@@ -70,7 +67,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                                                                         where TTreeEntity : class, ITreeEntityWithNamePath<TTreeEntity>
 
         {
-            iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath(parentId, pathSeparator, maxLevel, getSoftDeletedEntries, idCaseSensitive);
+            iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath(parentId, pathSeparator, maxLevel, getSoftDeletedEntries, idCaseSensitive ?? true);
 
             var result = (await iSelect.ToListAsync(a => new
             {

@@ -276,6 +276,20 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             where TTreeEntity : class, ITreeEntity<long, TTreeEntity> => GetSimulateTreeListWithCTEResultAsync<TTreeEntity, long>(iSelect, parentId, maxLevel, getSoftDeletedEntries);
 
         /// <summary>
+        /// 获取树的模拟的副本父子节点临时连接关系列表, 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表.
+        /// </summary>
+        public static Task<List<EntityCTEResult<TTreeEntity>>> GetSimulateTreeListWithCTEResultAsync<TTreeEntity, TKey>(this ISelect<TTreeEntity> iSelect, TKey? parentId = null, int? maxLevel = null, bool getSoftDeletedEntries = false)
+            where TTreeEntity : class, ITreeEntity<TKey, TTreeEntity> where TKey : struct
+            => GetEntityHierarchyAsync<TTreeEntity, TKey>(iSelect, parentId: parentId, getSoftDeletedEntries: getSoftDeletedEntries, maxLevel: maxLevel);
+
+        /// <summary>
+        /// 获取主键为 string 的树的模拟的副本父子节点临时连接关系列表, 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表.
+        /// </summary>
+        public static Task<List<EntityCTEResult<TTreeEntity>>> GetSimulateTreeListWithCTEResultAsync<TTreeEntity>(this ISelect<TTreeEntity> iSelect, string parentId = null, int? maxLevel = null, bool getSoftDeletedEntries = false, bool idCaseSensitive = true)
+            where TTreeEntity : class, ITreeEntity<TTreeEntity>
+            => GetDownwardCTEResultAsync(iSelect, parentId, idCaseSensitive, getSoftDeletedEntries, maxLevel);
+
+        /// <summary>
         /// 通过 CTE 获取 <see cref="ISortableEntity"/> 类型以 <see cref="ISortableEntity.DisplayOrder"/> 排序的
         ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.Index"/>, 
         /// 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表(该树可以指定节点开始, 并可以指定正向小于等于(但不包含)节点最大层数. 当 <paramref name="parentId"/> 为 null时, 

@@ -105,26 +105,7 @@ public static partial class FreeSqlTypesExtensions
             {
                 entity = p,
                 path = "a.cte_path"
-            }).ConvertAll(p =>
-            {
-                p.entity.NamePath = p.path;
-                if (noRootNameInNamePath)
-                {
-                    if (pathSeparator.IsNullOrEmpty())
-                    {
-                        pathSeparator = "/";
-                    }
-
-                    var indexOf = p.entity.NamePath?.IndexOf(pathSeparator, StringComparison.Ordinal);
-                    if (indexOf > 0)
-                    {
-                        p.entity.NamePath = p.entity.NamePath[indexOf.Value..]
-                            .TrimStartOnce(pathSeparator, StringComparison.Ordinal);
-                    }
-                }
-
-                return p.entity;
-            });
+            }).ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
     }
 
     public static IList<TTreeEntity> GetSelfAndChildrenRecursiveWithNamePath<TTreeEntity>(
@@ -163,26 +144,32 @@ public static partial class FreeSqlTypesExtensions
             {
                 entity = p,
                 path = "a.cte_path"
-            }).ConvertAll(p =>
+            }).ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
+    }
+
+    /// <summary>
+    /// 把 CTE 查询得到的路径写入 NamePath，noRootNameInNamePath 时去掉路径开头的起始节点名称
+    /// </summary>
+    private static TTreeEntity _setNamePath<TTreeEntity>(TTreeEntity entity, string path, string pathSeparator, bool noRootNameInNamePath)
+        where TTreeEntity : ITreeEntityWithNamePath
+    {
+        entity.NamePath = path;
+        if (noRootNameInNamePath)
+        {
+            if (pathSeparator.IsNullOrEmpty())
             {
-                p.entity.NamePath = p.path;
-                if (noRootNameInNamePath)
-                {
-                    if (pathSeparator.IsNullOrEmpty())
-                    {
-                        pathSeparator = "/";
-                    }
+                pathSeparator = "/";
+            }
 
-                    var indexOf = p.entity.NamePath?.IndexOf(pathSeparator, StringComparison.Ordinal);
-                    if (indexOf > 0)
-                    {
-                        p.entity.NamePath = p.entity.NamePath[indexOf.Value..]
-                            .TrimStartOnce(pathSeparator, StringComparison.Ordinal);
-                    }
-                }
+            var indexOf = entity.NamePath?.IndexOf(pathSeparator, StringComparison.Ordinal);
+            if (indexOf > 0)
+            {
+                entity.NamePath = entity.NamePath[indexOf.Value..]
+                    .TrimStartOnce(pathSeparator, StringComparison.Ordinal);
+            }
+        }
 
-                return p.entity;
-            });
+        return entity;
     }
 
     public static IList<TTreeEntity> GetTreeList<TTreeEntity, TKey>(
@@ -429,12 +416,12 @@ public static partial class FreeSqlTypesExtensions
         void AppendAllNodesTo(TTreeEntity subNode, ICollection<TTreeEntity> result)
         {
             result.Add(subNode);
-            if (subNode.Children is not { Count: > 0 })
+            if (subNode.Childs is not { Count: > 0 })
             {
                 return;
             }
 
-            foreach (var child in subNode.Children)
+            foreach (var child in subNode.Childs)
             {
                 AppendAllNodesTo(child, result);
             }
@@ -494,12 +481,12 @@ public static partial class FreeSqlTypesExtensions
         void AppendAllNodesTo(TTreeEntity subNode, ICollection<TTreeEntity> result)
         {
             result.Add(subNode);
-            if (subNode.Children is not { Count: > 0 })
+            if (subNode.Childs is not { Count: > 0 })
             {
                 return;
             }
 
-            foreach (var child in subNode.Children)
+            foreach (var child in subNode.Childs)
             {
                 AppendAllNodesTo(child, result);
             }

@@ -3,9 +3,7 @@ using LorvoVio.EntityBase.Extensions.More;
 using System.Linq.Expressions;
 using static FreeSql.Internal.GlobalFilter;
 using LorvoVio.Utils.Exceptions;
-using LorvoVio.Utils.Utils;
 using FreeSql.Internal;
-using LorvoVio.Utils.Extensions.ExpressionExtension;
 using LorvoVio.Utils.Extensions.StringExtension;
 
 namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension

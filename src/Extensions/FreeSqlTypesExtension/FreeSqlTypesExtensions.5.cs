@@ -1,5 +1,4 @@
 using FreeSql;
-using LorvoVio.EntityBase.Entities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -53,7 +52,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
             if (parentId == null)
             {
-                iSelect = iSelect.Where(it => it.ParentId == default(TKey?));
+                iSelect = iSelect.Where(it => it.ParentId == null);
             }
             else
             {
@@ -106,7 +105,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                                         entity = a,
                                         path = "a.cte_path"
                                     }))
-                    .ConvertAll(p => p.entity);
+                    .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
 
             return result;
         }
@@ -127,7 +126,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 entity = a,
                 path = "a.cte_path"
             }))
-                    .ConvertAll(p => p.entity);
+                    .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
 
             return result;
         }

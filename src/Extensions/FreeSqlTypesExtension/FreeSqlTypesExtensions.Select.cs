@@ -1,4 +1,5 @@
 using FreeSql;
+using FreeSql.Internal.CommonProvider;
 using System.Linq.Expressions;
 using LorvoVio.Utils.Extensions.StringExtension;
 using System.Collections.Generic;
@@ -7,6 +8,77 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension;
 
 public static partial class FreeSqlTypesExtensions
 {
+    /// <summary>
+    /// 获取创建该查询的 IFreeSql
+    /// </summary>
+    public static IFreeSql GetORM<TEntity>(this ISelect<TEntity> iSelect) => (iSelect as Select0Provider)?._orm;
+
+    /// <summary>
+    /// 关闭全局过滤器（如软删除过滤器）
+    /// </summary>
+    public static ISelect<TEntity> NoneFilter<TEntity>(this ISelect<TEntity> iSelect) => iSelect.DisableGlobalFilter();
+
+    /// <summary>
+    /// 构造按字符串 ID 查询的条件，idCaseSensitive 为 null 时区分大小写
+    /// </summary>
+    internal static ISelect<TEntity> SelectById<TEntity>(this ISelect<TEntity> iSelect, string id, bool? idCaseSensitive)
+        where TEntity : IEntityWithIdKey<string>
+    {
+        if (idCaseSensitive ?? true)
+            return iSelect.Where(a => a.Id == id);
+        return iSelect.Where(a => a.Id.ToLower() == id.ToLower());
+    }
+
+    /// <summary>
+    /// 构造按 ID 查询软删除实体，getSoftDeletedEntry 为 false 时不包含已标记删除的记录
+    /// </summary>
+    public static ISelect<TEntity> SelectSoftDeletionEntity<TEntity, TKey>(this ISelect<TEntity> iSelect, TKey id, bool getSoftDeletedEntry = false)
+        where TEntity : IEntityWithIdKey<TKey>, ISoftDeletionEntity
+        => iSelect.WhereDynamic(id).WhereIf(!getSoftDeletedEntry, a => a.DeleterId == null);
+
+    /// <summary>
+    /// 构造按 ID 查询软删除实体，getSoftDeletedEntry 为 false 时不包含已标记删除的记录
+    /// </summary>
+    public static ISelect<TEntity> SelectSoftDeletionEntity<TEntity>(this ISelect<TEntity> iSelect, long id, bool getSoftDeletedEntry = false)
+        where TEntity : IEntityWithIdKey<long>, ISoftDeletionEntity
+        => iSelect.Where(a => a.Id == id).WhereIf(!getSoftDeletedEntry, a => a.DeleterId == null);
+
+    /// <summary>
+    /// 构造按 ID 查询软删除实体，getSoftDeletedEntry 为 false 时不包含已标记删除的记录
+    /// </summary>
+    public static ISelect<TEntity> SelectSoftDeletionEntity<TEntity>(this ISelect<TEntity> iSelect, string id, bool idCaseSensitive = true, bool getSoftDeletedEntry = false)
+        where TEntity : IEntityWithIdKey<string>, ISoftDeletionEntity
+        => iSelect.SelectById(id, idCaseSensitive).WhereIf(!getSoftDeletedEntry, a => a.DeleterId == null);
+
+    /// <summary>
+    /// 构造查询所有未被软删除的记录
+    /// </summary>
+    public static ISelect<TEntity> SelectNonDelEntities<TEntity>(this ISelect<TEntity> iSelect) where TEntity : ISoftDeletionEntity
+        => iSelect.Where(a => a.DeleterId == null);
+
+    /// <summary>
+    /// 构造查询某个节点的直接子树，parentId 为空时查询顶级节点
+    /// </summary>
+    public static ISelect<TTreeEntity> SelectDirectChildren<TTreeEntity, TKey>(
+        this ISelect<TTreeEntity> iSelect, TKey? parentId
+    )
+        where TTreeEntity : IEntity, ITreeEntity<TKey, TTreeEntity>
+        where TKey : struct
+    {
+        if (!parentId.HasValue)
+            return iSelect.Where(a => a.ParentId == null);
+        return iSelect.Where(a => a.ParentId.Equals(parentId));
+    }
+
+    /// <summary>
+    /// 构造查询某个节点的直接子树，parentId 为空时查询顶级节点
+    /// </summary>
+    public static ISelect<TTreeEntity> SelectDirectChildren<TTreeEntity>(
+        this ISelect<TTreeEntity> iSelect, long? parentId
+    )
+        where TTreeEntity : IEntity, ITreeEntity<long, TTreeEntity>
+        => iSelect.Where(a => a.ParentId == parentId);
+
     /// <summary>
     /// 构造查询某个节点的直接子树，parentId 为空时查询顶级节点
     /// </summary>

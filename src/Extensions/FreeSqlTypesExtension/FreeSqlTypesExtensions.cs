@@ -453,9 +453,9 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         /// <param name="getSoftDeletedEntries">是否获取已经标记为删除的记录条目</param>
         public static async Task<List<TTreeEntity>> GetSelfAndChildrenRecursiveWithNamePathAsync<TTreeEntity, TKey>(this ISelect<TTreeEntity> iSelect, TKey? parentId, string pathSeparator = "/", bool noRootNameInNamePath = false, int? maxLevel = null, bool getSoftDeletedEntries = false) where TTreeEntity : class, ITreeEntityWithNamePath<TKey, TTreeEntity> where TKey : struct
         {
-            iSelect = SelectSelfAndChildrenRecursiveWithNamePath<TTreeEntity, TKey>(iSelect, parentId, pathSeparator, noRootNameInNamePath, maxLevel, getSoftDeletedEntries);
-            var list = await iSelect.ToListAsync();
-            return list;
+            iSelect = SelectSelfAndChildrenRecursiveWithNamePath<TTreeEntity, TKey>(iSelect, parentId, pathSeparator, maxLevel, getSoftDeletedEntries);
+            var list = await iSelect.ToListAsync(p => new { entity = p, path = "a.cte_path" });
+            return list.ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
         }
 
         /// <summary>
@@ -480,9 +480,9 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         /// <param name="idCaseSensitive">parentId是否区分大小写,默认true。<para />如果数据库是MSSQL，区分大小写比较可能会比较慢</param>
         public static async Task<List<TTreeEntity>> GetSelfAndChildrenRecursiveWithNamePathAsync<TTreeEntity>(this ISelect<TTreeEntity> iSelect, string parentId, string pathSeparator = "/", bool noRootNameInNamePath = false, int? maxLevel = null, bool getSoftDeletedEntries = false, bool idCaseSensitive = true) where TTreeEntity : class, ITreeEntityWithNamePath<TTreeEntity>
         {
-            iSelect = SelectSelfAndChildrenRecursiveWithNamePath(iSelect, parentId, pathSeparator, noRootNameInNamePath, maxLevel, getSoftDeletedEntries, idCaseSensitive);
-            var list = await iSelect.ToListAsync();
-            return list;
+            iSelect = SelectSelfAndChildrenRecursiveWithNamePath(iSelect, parentId, pathSeparator, maxLevel, getSoftDeletedEntries, idCaseSensitive);
+            var list = await iSelect.ToListAsync(p => new { entity = p, path = "a.cte_path" });
+            return list.ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
         }
 
         /// <summary>
@@ -494,7 +494,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // When no parentId is given, only rows whose ParentId is NULL are used as roots.
             if (!parentId.HasValue)
             {
-                iSelect = iSelect.Where(a => a.ParentId == default(TKey?));
+                iSelect = iSelect.Where(a => a.ParentId == null);
             }
             else
             {
