@@ -302,9 +302,8 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         {
             if (idCaseSensitive)
             {
-                // When the comparison is case-sensitive it uses ==, and when it is
-                // case-insensitive it uses Equals; how each one is translated into SQL is left to
-                // the ORM.
+                // When the comparison is case-sensitive it uses ==; when it is case-insensitive
+                // both sides are lowered, as the other string id lookups do.
                 var rowsCount = await iSelect.NoneFilter().WhereIf(id != null, a => a.Id == id).CountAsync();
                 return rowsCount > 0;
             }
@@ -312,7 +311,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             {
                 // When id is null no id condition is added here either, so any row in the table
                 // makes the result true.
-                var rowsCount = await iSelect.NoneFilter().WhereIf(id != null, a => a.Id.Equals(id)).CountAsync();
+                var rowsCount = await iSelect.NoneFilter().WhereIf(id != null, a => a.Id.ToLower() == id.ToLower()).CountAsync();
                 return rowsCount > 0;
             }
         }
