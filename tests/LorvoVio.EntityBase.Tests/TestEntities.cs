@@ -59,3 +59,10 @@ public class Dept : SortableSoftDeletionEntityWithUUIDKey, ITreeEntityWithNamePa
     [Navigate(nameof(ParentId))] public Dept Parent { get; set; }
     [Navigate(nameof(ParentId))] public List<Dept> Childs { get; set; }
 }
+
+/// <summary>Rows that point into the trees.</summary>
+public class Item : EntityWithAutoIdKey
+{
+    public long NodeId { get; set; }
+    public string DeptId { get; set; }
+}

@@ -50,7 +50,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             if (!getSoftDeletedEntries && typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TTreeEntity))) iSelect = iSelect.Where(a => (a as ISoftDeletionEntity).DeleterId == null);
             // maxLevel is interpolated straight into raw SQL against the cte_level column that
             // AsTreeCte adds. A null or non-positive value adds no filter, so the whole subtree
-            // comes back. With maxLevel = 3, rows with cte_level 1 and 2 are kept and level 3 is
+            // comes back. With maxLevel = 3, rows with cte_level 0 to 2 are kept and level 3 is
             // dropped, so the bound is exclusive.
             if (maxLevel > 0) iSelect = iSelect.Where($"a.cte_level < {maxLevel}");
             // FreeSql的扩展方法:
@@ -81,7 +81,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // 当 getSoftDeletedEntry 为 false 而当前获取数据的实体 TTreeEntity 类型时自动筛选删除实体的实体 时：添加 DeleterId = null 条件判断：
             if (!getSoftDeletedEntries && typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TTreeEntity))) iSelect = iSelect.Where(a => (a as ISoftDeletionEntity).DeleterId == null);
             // Same exclusive bound as the string overload. cte_level starts at the anchor, so
-            // maxLevel = 1 yields nothing and maxLevel = 2 yields only the anchor rows.
+            // maxLevel = 1 yields only the anchor rows and maxLevel = 2 adds their children.
             if (maxLevel > 0) iSelect = iSelect.Where($"a.cte_level < {maxLevel}");
             // FreeSql的扩展方法： 
             return iSelect.OrderBy("a.cte_path").ToListAsync();

@@ -519,7 +519,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // A null or non-positive maxLevel means no depth limit.
             if (maxLevel > 0)
             {
-                // The root rows have cte_level 1, so a maxLevel of 2 keeps the root rows and their
+                // The root rows have cte_level 0, so a maxLevel of 2 keeps the root rows and their
                 // direct children.
                 iSelect = iSelect.Where($"a.cte_level < {maxLevel}");
             }
