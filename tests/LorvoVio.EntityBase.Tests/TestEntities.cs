@@ -66,3 +66,8 @@ public class Item : EntityWithAutoIdKey
     public long NodeId { get; set; }
     public string DeptId { get; set; }
 }
+
+/// <summary>Sortable, audited, with a string key.</summary>
+public class Memo : SortableFullAuditEntityWithUUIDKey
+{
+}
