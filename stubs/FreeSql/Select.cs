@@ -9,10 +9,10 @@ namespace FreeSql.Internal.CommonProvider
     public abstract class Select0Provider
     {
         /// <summary>The IFreeSql that made the query.</summary>
-        public IFreeSql _orm;
+        public IFreeSql Orm { get; protected set; }
     }
 
-    public class Select1Provider<T1> : Select0Provider, ISelect<T1>
+    internal class Select1Provider<T1> : Select0Provider, ISelect<T1>
     {
         private static readonly string[] _joinAliases = ["a", "b", "c", "d", "e"];
         private readonly BaseDbProvider _provider;
@@ -26,7 +26,7 @@ namespace FreeSql.Internal.CommonProvider
 
         internal Select1Provider(BaseDbProvider orm)
         {
-            _orm = _provider = orm;
+            Orm = _provider = orm;
             _table = orm.Table(typeof(T1));
             _tables[0] = typeof(T1);
         }

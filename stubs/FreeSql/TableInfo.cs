@@ -8,7 +8,7 @@ using Microsoft.Data.Sqlite;
 namespace FreeSql.Internal
 {
     /// <summary>The table of an entity class: named after the class, a column per plain read-write property.</summary>
-    public class TableInfo
+    internal class TableInfo
     {
         private static readonly ConcurrentDictionary<Type, TableInfo> _cache = new();
 
@@ -95,7 +95,7 @@ namespace FreeSql.Internal
         }
     }
 
-    public class ColumnInfo
+    internal class ColumnInfo
     {
         public ColumnInfo(PropertyInfo property, ColumnAttribute attribute)
         {

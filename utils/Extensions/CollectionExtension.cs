@@ -6,7 +6,7 @@ namespace LorvoVio.Utils.Extensions.CollectionExtension
     public static class CollectionExtensions
     {
         /// <summary>
-        /// 按比较方法对 IList 就地排序（稳定排序）
+        /// 按比较方法对 IList 就地排序
         /// </summary>
         public static void Sort<T>(this IList<T> list, Comparison<T> comparison)
         {

@@ -11,7 +11,7 @@ public static partial class FreeSqlTypesExtensions
     /// <summary>
     /// 获取创建该查询的 IFreeSql
     /// </summary>
-    public static IFreeSql GetORM<TEntity>(this ISelect<TEntity> iSelect) => (iSelect as Select0Provider)?._orm;
+    public static IFreeSql GetORM<TEntity>(this ISelect<TEntity> iSelect) => (iSelect as Select0Provider)?.Orm;
 
     /// <summary>
     /// 关闭全局过滤器（如软删除过滤器）
