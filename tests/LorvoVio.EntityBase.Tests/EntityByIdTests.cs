@@ -44,7 +44,8 @@ public class EntityByIdTests : DbTest
 
         Assert.True(fsql.EntityExists<Note>("Kept"));
         Assert.False(fsql.EntityExists<Note>("Gone"));
-        Assert.False(fsql.EntityExists<Note>("kept", false) && fsql.EntityExists<Doc>(deletedDoc.Id));
+        Assert.True(fsql.EntityExists<Note>("kept", false));
+        Assert.False(fsql.EntityExists<Doc>(deletedDoc.Id));
         Assert.True(await fsql.EntityExistsAsync<Note>("Gone"));
         Assert.False(await fsql.EntityExistsAsync<Note>("gone"));
         Assert.True(await fsql.EntityExistsAsync<Note>("gone", false));
