@@ -20,7 +20,8 @@ public interface IFreeSql : IDisposable
 
 namespace FreeSql
 {
-    public enum DataType { MySql, SqlServer, PostgreSQL, Oracle, Sqlite }
+    /// <summary>The stand-in runs on SQLite only.</summary>
+    public enum DataType { Sqlite }
 
     public interface ICodeFirst
     {
@@ -90,7 +91,6 @@ namespace FreeSql
 
         public FreeSqlBuilder UseConnectionString(DataType dataType, string connectionString)
         {
-            if (dataType != DataType.Sqlite) throw new ArgumentException("The FreeSql stand-in runs on SQLite only.", nameof(dataType));
             _connectionString = connectionString;
             return this;
         }
