@@ -31,7 +31,7 @@ public class EntityByIdTests : DbTest
         await Assert.ThrowsAsync<RecordNotExistedException<Doc>>(() => fsql.GetEntityAsync<Doc>(9L));
         Assert.Throws<RecordNotExistedException<Note>>(() => fsql.GetEntity<Note>("abc"));
         Assert.Throws<RecordNotExistedException<Note, string>>(() => fsql.GetEntity<Note, string>("x"));
-        Assert.Throws<RecordNotExistedException<Doc>>(() => fsql.EntityExists<Doc>(9L));
+        Assert.Throws<RecordNotExistedException<Doc, long>>(() => fsql.GetEntity<Doc, long>(9L));
     }
 
     [Fact]
@@ -45,6 +45,8 @@ public class EntityByIdTests : DbTest
         Assert.True(fsql.EntityExists<Note>("Kept"));
         Assert.False(fsql.EntityExists<Note>("Gone"));
         Assert.True(fsql.EntityExists<Note>("kept", false));
+        Assert.False(fsql.EntityExists<Note>("kept"));
+        Assert.False(fsql.EntityExists<Note, string>("Zz"));
         Assert.False(fsql.EntityExists<Doc>(deletedDoc.Id));
         Assert.True(await fsql.EntityExistsAsync<Note>("Gone"));
         Assert.False(await fsql.EntityExistsAsync<Note>("gone"));
@@ -55,11 +57,13 @@ public class EntityByIdTests : DbTest
         Assert.True(fsql.EntityExists<Doc>(doc.Id));
         Assert.True(fsql.EntityExists<Doc, long>(doc.Id));
         Assert.False(fsql.EntityExists<Doc, long>(deletedDoc.Id));
+        Assert.False(fsql.EntityExists<Doc>(99L));
         Assert.True(await fsql.EntityExistsAsync<Doc>(deletedDoc.Id));
         Assert.False(await fsql.EntityExistsAsync<Doc>(99));
         Assert.True(await fsql.EntityExistsAsync<Doc, long>(doc.Id));
         Assert.True(await fsql.Select<Doc>().IfEntityExistsAsync(doc.Id));
         Assert.False(await fsql.Select<Doc>().IfEntityExistsAsync<Doc, long>(deletedDoc.Id));
+        Assert.False(await fsql.Select<Doc>().IfEntityExistsAsync(99L));
     }
 
     [Fact]

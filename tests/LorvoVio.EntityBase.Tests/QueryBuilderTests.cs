@@ -49,7 +49,7 @@ public class QueryBuilderTests : DbTest
     {
         SeedMemos();
         Assert.Equal("acb", Ids(fsql.Select<Memo>().SetOrderBy("DisplayOrder,Id", "desc").ToList()));
-        Assert.Equal("bca", Ids(fsql.Select<Memo>().SetOrderBy("t-1.DisplayOrder asc,[Id]", "desc,DESC").ToList()));
+        Assert.Equal("bca", Ids(fsql.Select<Memo>().SetOrderBy("t-1.DisplayOrder asc,[Id]", "desc, DESC").ToList()));
         Assert.Equal("bac", Ids(fsql.Select<Memo>().SetOrderBy("a.'DisplayOrder' x, ,a.Id").ToList()));
         Assert.Equal("cba", Ids(fsql.Select<Memo>().SetOrderBy(null).SetOrderBy("\"Id\" desc", "asc").ToList()));
         fsql.CodeFirst.IsSyncStructureToUpper = true;

@@ -72,6 +72,7 @@ public class TreeTests : DbTest
         Assert.Equal("A,B,B/D,C/E", Paths(await fsql.GetSelfAndChildrenRecursiveWithNamePathAsync<Node>(1L, noRootNameInNamePath: true)));
         Assert.Equal("A,A-B,A-B-D,A-C-E,F", Paths(await fsql.Select<Node>().GetSelfAndChildrenRecursiveWithNamePathAsync<Node, long>(null, "-")));
         Assert.Equal("B,D", Paths(await fsql.Select<Node>().GetEntityHierarchyWithNamePathAsync<Node, long>(2, noRootNameInNamePath: true)));
+        Assert.Equal("B,B | D", Paths(await fsql.Select<Node>().GetEntityHierarchyAsync<Node, long>(2, " | ")));
         Assert.Equal("A,A/B,A/B/D,A/C,A/C/E", Paths(fsql.GetSelfAndChildrenRecursiveWithNamePath<Dept>("a", getSoftDeletedEntries: true)));
         Assert.Equal("A,A/B", Paths(await fsql.GetSelfAndChildrenRecursiveWithNamePathAsync<Dept>("A", maxLevel: 2, idCaseSensitive: false)));
         Assert.Equal("B,B/D", Paths(await fsql.Select<Dept>().GetEntityHierarchyWithNamePathAsync("b")));

@@ -15,7 +15,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
         internal static ISelect<TEntity> SelectEntity<TEntity, TKey>(this ISelect<TEntity> iSelect, TKey id) where TEntity : IEntityWithIdKey<TKey>
         {
-            return iSelect.WhereDynamic(id).First(a => a.Id) == null ?
+            return iSelect.WhereDynamic(id).First(a => (object)a.Id) == null ?
                                                                             throw new RecordNotExistedException<TEntity, TKey>(id)
                                                                             : iSelect.WhereDynamic(id);
         }
@@ -53,7 +53,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 entity = a,
                 path = "a.cte_path"
             }))
-                    .ConvertAll(p => p.entity);
+                    .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, false));
 
             return result;
         }
@@ -74,7 +74,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 entity = a,
                 path = "a.cte_path"
             }))
-                    .ConvertAll(p => p.entity);
+                    .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, false));
 
             return result;
         }

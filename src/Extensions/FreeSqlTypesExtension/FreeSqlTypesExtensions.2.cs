@@ -421,7 +421,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         public static bool EntityExists<TEntity, TKey>(this ISelect<TEntity> iSelect, TKey id) where TEntity : IEntityWithIdKey<TKey>
         {
             // 默认筛选软删除：
-            var iSelectResult = SelectEntity(iSelect, id);
+            var iSelectResult = iSelect.WhereDynamic(id);
             // The soft-deletion filter is applied only when TEntity implements
             // ISoftDeletionEntity. The cast inside the lambda is translated to SQL and is never
             // executed in memory, so types without the interface never reach it.
@@ -441,7 +441,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         public static bool EntityExists<TEntity>(this ISelect<TEntity> iSelect, long id) where TEntity : IEntityWithIdKey<long>
         { 
             // 默认筛选软删除：
-            var iSelectResult = SelectEntity(iSelect, id);
+            var iSelectResult = iSelect.Where(a => a.Id == id);
             // Soft-deleted rows, where DeleterId is not null, count as not existing here.
             // GetSoftDeletionEntity is the variant that can include them.
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity))) iSelectResult = iSelectResult.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);
@@ -461,7 +461,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         public static bool EntityExists<TEntity>(this ISelect<TEntity> iSelect, string id, bool idCaseSensitive = true) where TEntity : IEntityWithIdKey<string>
         {
             // 默认筛选软删除：
-            var iSelectResult = SelectEntity(iSelect, id, idCaseSensitive);
+            var iSelectResult = iSelect.SelectById(id, idCaseSensitive);
             // Same conditional soft-deletion filter as the other EntityExists overloads.
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity))) iSelectResult = iSelectResult.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);
             // First on a string projection returns null when no row matches, so a non-null result

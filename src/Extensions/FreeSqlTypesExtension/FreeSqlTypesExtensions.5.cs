@@ -12,7 +12,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
     {
         async static public Task<bool> IfEntityExistsAsync<TEntity, TKey>(this ISelect<TEntity> iSelect, TKey id) where TEntity : IEntityWithIdKey<TKey>
         {
-            iSelect = iSelect.SelectEntity<TEntity, TKey>(id);
+            iSelect = iSelect.WhereDynamic(id);
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity)))
             {
                 iSelect = iSelect.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);
@@ -22,7 +22,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
         async static public Task<bool> IfEntityExistsAsync<TEntity>(this ISelect<TEntity> iSelect, long id) where TEntity : IEntityWithIdKey<long>
         {
-            iSelect = iSelect.SelectEntity(id);
+            iSelect = iSelect.Where(a => a.Id == id);
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity)))
             {
                 iSelect = iSelect.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);
@@ -33,7 +33,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         async static public Task<bool> IfEntityExistsAsync<TEntity>(this ISelect<TEntity> iSelect, string id,
                                                                             bool idCaseSensitive = false) where TEntity : IEntityWithIdKey<string>
         {
-            iSelect = iSelect.SelectEntity(id, idCaseSensitive);
+            iSelect = iSelect.SelectById(id, idCaseSensitive);
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity)))
             {
                 iSelect = iSelect.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);

@@ -218,7 +218,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                                 if (sortDirections != null && i < sortDirections.Length)
                                 {
                                     //不区分大小写比较
-                                    if (sortDirections[i].Equals("Desc", StringComparison.OrdinalIgnoreCase))
+                                    if (sortDirections[i].Trim().Equals("Desc", StringComparison.OrdinalIgnoreCase))
                                     {
                                         direction = " DESC";
                                     }
