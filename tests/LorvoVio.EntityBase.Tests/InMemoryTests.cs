@@ -26,10 +26,14 @@ public class InMemoryTests
         nodes.SortEntityList();
         Assert.Equal([2L, 1, 3], nodes.Select(n => n.Id));
         Assert.Equal([-1, 0, 1], nodes.Select(n => n.DisplayLocation));
+        nodes[0].DisplayOrder = 2;
+        nodes.SortEntityList();
+        Assert.Equal([-1, 0, 1], nodes.Select(n => n.DisplayLocation));
 
-        var notes = new List<SortNote> { new() { Id = "b" }, new() { Id = "A" } };
+        var notes = new List<SortNote> { new() { Id = "b", DisplayLocation = 1 }, new() { Id = "A" }, new() { Id = "c" } };
         notes.SortEntityList(false);
-        Assert.Equal("Ab", string.Concat(notes.Select(n => n.Id)));
+        Assert.Equal("Abc", string.Concat(notes.Select(n => n.Id)));
+        Assert.Equal([-1, 0, 1], notes.Select(n => n.DisplayLocation));
         var single = new List<SortNote> { new() };
         single.SortEntityList<SortNote, string>();
         Assert.Equal(2, single[0].DisplayLocation);

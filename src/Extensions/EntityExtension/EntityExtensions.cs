@@ -40,10 +40,11 @@ namespace LorvoVio.EntityBase.Extensions.EntityExtension
                     return Comparer<TKey>.Default.Compare(x.Id, y.Id);
                 return x.DisplayOrder.CompareTo(y.DisplayOrder);
             });
-            // Only the first item gets -1 and only the last gets 1. With two items that is one
-            // each.
+            // The first item gets -1, the last gets 1 and every item between them 0. With two items
+            // that is one each.
             if (withDisplayLocation)
             {
+                for (int i = 1; i < list.Count - 1; i++) (list[i] as IEntityWithDisplayLocation).DisplayLocation = 0;
                 (list[0] as IEntityWithDisplayLocation).DisplayLocation = -1;
                 (list[list.Count - 1] as IEntityWithDisplayLocation).DisplayLocation = 1;
             }
@@ -89,6 +90,7 @@ namespace LorvoVio.EntityBase.Extensions.EntityExtension
             });
             if (withDisplayLocation)
             {
+                for (int i = 1; i < list.Count - 1; i++) (list[i] as IEntityWithDisplayLocation).DisplayLocation = 0;
                 (list[0] as IEntityWithDisplayLocation).DisplayLocation = -1;
                 (list[list.Count - 1] as IEntityWithDisplayLocation).DisplayLocation = 1;
             }
