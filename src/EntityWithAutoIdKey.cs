@@ -11,7 +11,7 @@ public abstract class EntityWithAutoIdKey : IEntityWithAutoIdKey
     /// <summary>
     ///  获取或设置 Id，用于子类自定义列名，不要使用默认的 Id 名称
     /// </summary>
-    [Column(IsPrimary = true, IsIdentity = true, Position = 1)]
+    [Column(IsPrimary = true, IsIdentity = true, Position = (short)EntityHelper.ColPositionConst.Id)]
     public virtual long Id { get; set; }
 
     /// <summary>
@@ -34,7 +34,7 @@ public abstract class SortableEntityWithAutoIdKey : ISortableEntityWithAutoIdKey
     /// <summary>
     ///  获取或设置 Id，用于子类自定义列名，不要使用默认的 Id 名称
     /// </summary>
-    [Column(IsPrimary = true, IsIdentity = true, Position = 1)]
+    [Column(IsPrimary = true, IsIdentity = true, Position = (short)EntityHelper.ColPositionConst.Id)]
     public virtual long Id { get; set; }
 
     /// <summary>
@@ -50,7 +50,7 @@ public abstract class SortableEntityWithAutoIdKey : ISortableEntityWithAutoIdKey
     /// <summary>
     /// 显示顺序，默认为 1
     /// </summary>
-    [Column(Position = -17)]
+    [Column(Position = (short)EntityHelper.ColPositionConst.DisplayOrder)]
     [Display(Name = "显示顺序")]
     [Required]
     public virtual int DisplayOrder { get; set; } = 1;

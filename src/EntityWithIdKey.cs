@@ -12,7 +12,7 @@ public abstract class EntityWithIdKey<TKey> : IEntityWithIdKey<TKey>
     /// <summary>
     ///  获取或设置 ID
     /// </summary>
-    [Column(IsPrimary = true, Position = 1)]
+    [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id)]
     [Required]
     public virtual TKey Id { get; set; } = default!;
 
@@ -36,7 +36,7 @@ public abstract class SortableEntityWithIdKey<TKey> : ISortableEntityWithIdKey<T
     /// <summary>
     ///  获取或设置 ID
     /// </summary>
-    [Column(IsPrimary = true, Position = 1)]
+    [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id)]
     [Required]
     public virtual TKey Id { get; set; } = default!;
 
@@ -53,7 +53,7 @@ public abstract class SortableEntityWithIdKey<TKey> : ISortableEntityWithIdKey<T
     /// <summary>
     /// 显示顺序，默认为 1
     /// </summary>
-    [Column(Position = -17)]
+    [Column(Position = (short)EntityHelper.ColPositionConst.DisplayOrder)]
     [Display(Name = "显示顺序")]
     [Required]
     public virtual int DisplayOrder { get; set; } = 1;

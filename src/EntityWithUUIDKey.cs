@@ -12,7 +12,7 @@ public abstract class EntityWithUUIDKey : EntityWithIdKey<string>, IEntityWithUU
 	/// <summary>
 	/// 获取或设置 Id 唯一标识(Guid）
 	/// </summary>
-	[Column(IsPrimary = true, Position = 1, StringLength = 36, IsNullable = false)]
+	[Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id, StringLength = 36, IsNullable = false)]
     [Required]
     public override string Id { get; set; } = Guid.NewGuid().ToString("N");
 }
@@ -25,7 +25,7 @@ public abstract class SortableEntityWithUUIDKey : SortableEntityWithIdKey<string
     /// <summary>
     /// 获取或设置 Id 唯一标识(Guid）
     /// </summary>
-    [Column(IsPrimary = true, Position = 1, StringLength = 36, IsNullable = false)]
+    [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id, StringLength = 36, IsNullable = false)]
     [Required]
     public override string Id { get; set; } = Guid.NewGuid().ToString("N");
 }

@@ -16,21 +16,21 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 录入数据的用户ID（外键，一定要添加外键约束，否则所有关联表删除用户后，记录naviProperty为null）。
         /// </summary>
-        [Column(CanUpdate = false, Position = -16, IsNullable = false,
+        [Column(CanUpdate = false, Position = (short)EntityHelper.ColPositionConst.CreatorId, IsNullable = false,
             StringLength = 36)]
         public virtual TUserEntityKey CreatorId { get; set; }
 
         /// <summary>
         /// 最后修改数据的用户ID。
         /// </summary>
-        [Column(Position = -14,
+        [Column(Position = (short)EntityHelper.ColPositionConst.UpdaterId,
             StringLength = 36)]
         public virtual TUserEntityKey? UpdaterId { get; set; }
 
         /// <summary>
         /// 最后修改数据的时间。
         /// </summary>
-        [Column(Position = -13)]
+        [Column(Position = (short)EntityHelper.ColPositionConst.UpdatedTime)]
         [Display(Name = "修改时间")]
         [DataType(DataType.DateTime)]
         public virtual DateTime? UpdatedTime { get; set; }
@@ -72,7 +72,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 录入数据的时间。
         /// </summary>
-        [Column(CanUpdate = false, Position = -15)]
+        [Column(CanUpdate = false, Position = (short)EntityHelper.ColPositionConst.CreatedTime)]
         [Display(Name = "录入时间")]
         [DataType(DataType.DateTime)]
         public virtual DateTime CreatedTime { get; set; } = EntityHelper.NowForEntity;
@@ -88,21 +88,21 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 录入数据的用户ID（外键，一定要添加外键约束，否则所有关联表删除用户后，记录naviProperty为null）。
         /// </summary>
-        [Column(CanUpdate = false, Position = -16, IsNullable = false,
+        [Column(CanUpdate = false, Position = (short)EntityHelper.ColPositionConst.CreatorId, IsNullable = false,
             StringLength = 36)]
         public virtual string CreatorId { get; set; }
 
         /// <summary>
         /// 最后修改数据的用户ID。
         /// </summary>
-        [Column(Position = -14,
+        [Column(Position = (short)EntityHelper.ColPositionConst.UpdaterId,
             StringLength = 36)]
         public virtual string UpdaterId { get; set; }
 
         /// <summary>
         /// 最后修改数据的时间。
         /// </summary>
-        [Column(Position = -13)]
+        [Column(Position = (short)EntityHelper.ColPositionConst.UpdatedTime)]
         [Display(Name = "修改时间")]
         [DataType(DataType.DateTime)]
         public virtual DateTime? UpdatedTime { get; set; }
@@ -144,7 +144,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 录入数据的时间。
         /// </summary>
-        [Column(CanUpdate = false, Position = -15)]
+        [Column(CanUpdate = false, Position = (short)EntityHelper.ColPositionConst.CreatedTime)]
         [Display(Name = "录入时间")]
         [DataType(DataType.DateTime)]
         public virtual DateTime CreatedTime { get; set; } = EntityHelper.NowForEntity;
@@ -161,7 +161,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 自增主键ID。
         /// </summary>
-        [Column(IsPrimary = true, IsIdentity = true, Position = 1)]
+        [Column(IsPrimary = true, IsIdentity = true, Position = (short)EntityHelper.ColPositionConst.Id)]
         public virtual long Id { get; set; }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// 自增主键ID。
         /// </summary>
-        [Column(IsPrimary = true, IsIdentity = true, Position = 1)]
+        [Column(IsPrimary = true, IsIdentity = true, Position = (short)EntityHelper.ColPositionConst.Id)]
         public virtual long Id { get; set; }
 
         /// <summary>

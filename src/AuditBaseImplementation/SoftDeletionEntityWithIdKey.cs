@@ -10,7 +10,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
     /// </summary>
     public abstract class SoftDeletionEntityWithIdKey<TKey, TUserEntityKey>: SoftDeletionEntity<TUserEntityKey>, IEntityWithIdKey<TKey>, ISoftDeletionEntityWithIdKey<TKey, TUserEntityKey> where TUserEntityKey : struct
     {
-        [Column(IsPrimary = true,Position = 1), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id), Required]
         public virtual TKey Id { get; set; }
         public override string ToString()
         {
@@ -24,7 +24,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
     /// </summary>
     public abstract class SoftDeletionEntityWithIdKey<TKey> : SoftDeletionEntity, IEntityWithIdKey<TKey>, ISoftDeletionEntityWithIdKey<TKey>
     {
-        [Column(IsPrimary = true, Position = 1), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id), Required]
         public virtual TKey Id { get; set; }
         public override string ToString()
         {

@@ -11,7 +11,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// Format "N" gives 32 hex digits without hyphens, well within the 36-character column.
         /// </summary>
-        [Column(IsPrimary = true, Position = 1, StringLength = 36, IsNullable = false), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id, StringLength = 36, IsNullable = false), Required]
         public override string Id { get; set; } = Guid.NewGuid().ToString("N");
     }
 
@@ -20,7 +20,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
     /// </summary>
     public abstract class SoftDeletionEntityWithUUIDKey : SoftDeletionEntityWithIdKey<string>, IEntityWithUUIDKey
     {
-        [Column(IsPrimary = true, Position = 1, StringLength = 36, IsNullable = false), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id, StringLength = 36, IsNullable = false), Required]
         public override string Id { get; set; } = Guid.NewGuid().ToString("N");
     }
 }

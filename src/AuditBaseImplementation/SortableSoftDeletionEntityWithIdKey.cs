@@ -8,7 +8,7 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
     /// </summary>
     public abstract class SortableSoftDeletionEntityWithIdKey<TKey, TUserEntityKey>: SoftDeletionEntity<TUserEntityKey>, ISortableEntityWithIdKey<TKey>, ISoftDeletionEntityWithIdKey<TKey, TUserEntityKey> where TUserEntityKey : struct
     {
-        [Column(IsPrimary = true, Position = 1), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id), Required]
         public virtual TKey Id { get; set; }
         public override string ToString()
         {
@@ -18,20 +18,20 @@ namespace LorvoVio.EntityBase.AuditBaseImplementation
         /// <summary>
         /// Negative Position places this column near the end of the table.
         /// </summary>
-        [Column(Position = -17), Display(Name = "显示顺序"), Required]
+        [Column(Position = (short)EntityHelper.ColPositionConst.DisplayOrder), Display(Name = "显示顺序"), Required]
         public virtual int DisplayOrder { get; set; } = 1;
     }
 
     public abstract class SortableSoftDeletionEntityWithIdKey<TKey> : SoftDeletionEntity, ISortableEntityWithIdKey<TKey>, ISoftDeletionEntityWithIdKey<TKey>
     {
-        [Column(IsPrimary = true, Position = 1), Required]
+        [Column(IsPrimary = true, Position = (short)EntityHelper.ColPositionConst.Id), Required]
         public virtual TKey Id { get; set; }
         public override string ToString()
         {
             return Id?.ToString();
         }
 
-        [Column(Position = -17), Display(Name = "显示顺序"), Required]
+        [Column(Position = (short)EntityHelper.ColPositionConst.DisplayOrder), Display(Name = "显示顺序"), Required]
         public virtual int DisplayOrder { get; set; } = 1;
     }
 
