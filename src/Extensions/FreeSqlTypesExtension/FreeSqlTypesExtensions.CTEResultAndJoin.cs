@@ -128,7 +128,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // The sortable variant gets its rows from GetSortableEntityTreeList and flattens them
             // recursively, starting at level 1. This gives the same 1-based CTELevel numbering as
             // the CTE-based method.
-            _appendAllNodesTo1<TTreeEntity, TKey>(list, result, 1);
+            _appendAllNodesTo<TTreeEntity, TKey>(list, result, 1);
 
             return result;
         }
@@ -172,7 +172,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             IList<EntityCTEResult<TTreeEntity>> result = new List<EntityCTEResult<TTreeEntity>>();
             // The result uses the same 1-based level numbering as the other overloads, with root
             // nodes at level 1.
-            _appendAllNodesTo2<TTreeEntity>(list, result, 1);
+            _appendAllNodesTo<TTreeEntity>(list, result, 1);
 
             return result;
         }

@@ -374,7 +374,7 @@ public static partial class FreeSqlTypesExtensions
     /// <typeparam name="TKey"></typeparam>
     /// <param name="fromList"></param>
     /// <param name="toList"></param>
-    private static void _appendAllNodesTo1<TTreeEntity, TKey>(IList<TTreeEntity> fromList, IList<TTreeEntity> toList)
+    private static void _appendAllNodesTo<TTreeEntity, TKey>(IList<TTreeEntity> fromList, IList<TTreeEntity> toList)
         where TTreeEntity : IEntity, ITreeEntity<TKey, TTreeEntity> where TKey : struct
     {
         foreach (TTreeEntity from in fromList)
@@ -385,7 +385,7 @@ public static partial class FreeSqlTypesExtensions
                 // Childs is cast to IList, so the collection must actually be a list; it is
                 // flattened depth first, so a parent always comes right before its own
                 // descendants.
-                _appendAllNodesTo1<TTreeEntity, TKey>((IList<TTreeEntity>)from.Childs, toList);
+                _appendAllNodesTo<TTreeEntity, TKey>((IList<TTreeEntity>)from.Childs, toList);
 
                 // Cleared only after the recursive call has copied the children into toList;
                 // clearing first would drop the whole subtree. Afterwards every node stands alone
@@ -403,7 +403,7 @@ public static partial class FreeSqlTypesExtensions
     /// <param name="fromList"></param>
     /// <param name="toList"></param>
     /// <param name="level"></param>
-    private static void _appendAllNodesTo1<TTreeEntity, TKey>(IList<TTreeEntity> fromList, IList<EntityCTEResult<TTreeEntity>> toList, int level)
+    private static void _appendAllNodesTo<TTreeEntity, TKey>(IList<TTreeEntity> fromList, IList<EntityCTEResult<TTreeEntity>> toList, int level)
         where TTreeEntity : IEntity, ITreeEntity<TKey, TTreeEntity> where TKey : struct
     {
         foreach (TTreeEntity from in fromList)
@@ -417,7 +417,7 @@ public static partial class FreeSqlTypesExtensions
             {
                 // Children sit one level below their parent, so a root list passed with level 0
                 // gives 0, 1, 2 and so on down the tree.
-                _appendAllNodesTo1<TTreeEntity, TKey>((IList<TTreeEntity>)from.Childs, toList, level + 1);
+                _appendAllNodesTo<TTreeEntity, TKey>((IList<TTreeEntity>)from.Childs, toList, level + 1);
 
                 // Cleared after recursion for the same reason; the depth of each node is kept in
                 // CTELevel instead of in the nesting.
@@ -432,7 +432,7 @@ public static partial class FreeSqlTypesExtensions
     /// <typeparam name="TTreeEntity"></typeparam>
     /// <param name="fromList"></param>
     /// <param name="toList"></param>
-    private static void _appendAllNodesTo2<TTreeEntity>(IList<TTreeEntity> fromList, IList<TTreeEntity> toList)
+    private static void _appendAllNodesTo<TTreeEntity>(IList<TTreeEntity> fromList, IList<TTreeEntity> toList)
         where TTreeEntity : IEntity, ITreeEntity<TTreeEntity>
     {
         foreach (TTreeEntity from in fromList)
@@ -442,7 +442,7 @@ public static partial class FreeSqlTypesExtensions
             {
                 // Depth-first order: each parent is followed by its whole subtree before its next
                 // sibling.
-                _appendAllNodesTo2((IList<TTreeEntity>)from.Childs, toList);
+                _appendAllNodesTo((IList<TTreeEntity>)from.Childs, toList);
 
                 from.Childs.Clear();
             }

@@ -212,10 +212,9 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             var treeList = await GetSortableEntityTreeListAsync<TTreeEntity, TKey>(iSelect, parentId, maxLevel, getSoftDeletedEntries);
             // 在本方法中由调用方法获取的树，模拟 CTE 临时列表（模拟出一个临时树）：
             var simulateList = new List<TTreeEntity>();
-            // The already sorted tree is copied into a new flat list, leaving treeList itself
-            // unchanged. The order of simulateList follows the traversal done inside
-            // _appendAllNodesTo1.
-            _appendAllNodesTo1<TTreeEntity, TKey>(treeList, simulateList);
+            // The already sorted tree is copied into a new flat list, depth first, and each node's
+            // Childs is cleared on the way.
+            _appendAllNodesTo<TTreeEntity, TKey>(treeList, simulateList);
             // If nothing matched, treeList is empty and the caller gets an empty list, not null.
             return simulateList;
         }
@@ -258,9 +257,8 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             var treeList = await GetSortableEntityTreeListAsync<TTreeEntity>(iSelect, parentId, maxLevel, getSoftDeletedEntries, idCaseSensitive);
             // 在本方法中由调用方法获取的树，模拟 CTE 临时列表（模拟出一个临时树）：
             var simulateList = new List<TTreeEntity>();
-            // Same copying as the TKey overload, but through the string-key helper
-            // _appendAllNodesTo2.
-            _appendAllNodesTo2(treeList, simulateList);
+            // Same copying as the TKey overload, through the string-key form of the helper.
+            _appendAllNodesTo(treeList, simulateList);
             return simulateList;
         }
 
@@ -291,7 +289,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
         /// <summary>
         /// 通过 CTE 获取 <see cref="ISortableEntity"/> 类型以 <see cref="ISortableEntity.DisplayOrder"/> 排序的
-        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.Index"/>, 
+        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.CTELevel"/>, 
         /// 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表(该树可以指定节点开始, 并可以指定正向小于等于(但不包含)节点最大层数. 当 <paramref name="parentId"/> 为 null时, 
         /// 会查找树的最顶级结果节点(这意味着该获取的列表会去除 ParentId 的值可以等于自己的当前菜单Id, 及无 ParentId 的值的树型节点, 即: 该列表可能包含最顶级的节点). 当 <paramref name="maxLevel"/> 为 null 时, 
         /// 可以获取当前<typeparamref name="TTreeEntity"/>类型的树的所有数据节点. 注意: 自动筛选软删除, 为 false 时, 级联查询仍然可以查询到其下级软删除的所有实体(因为该表tree可能存储着未软删除的实体, 以及 siblings 节点等); 
@@ -310,16 +308,15 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             var treeList = await GetSortableEntityTreeListAsync<TTreeEntity, TKey>(iSelect, parentId, maxLevel, getSoftDeletedEntries);
             // 在本方法中由调用方法获取的树，模拟 CTE 临时列表（模拟出一个临时树）：
             var simulateList = new List<EntityCTEResult<TTreeEntity>>();
-            // The final argument 1 is the starting value passed to the helper when it fills
-            // EntityCTEResult.Index for each level. A different start shifts every Index the
-            // caller sees.
-            _appendAllNodesTo1<TTreeEntity, TKey>(treeList, simulateList, 1);
+            // The final argument 1 is the level of the roots: the helper fills
+            // EntityCTEResult.CTELevel with it and one more for each level below.
+            _appendAllNodesTo<TTreeEntity, TKey>(treeList, simulateList, 1);
             return simulateList;
         }
 
         /// <summary>
         /// 通过 CTE 获取 <see cref="ISortableEntity"/> 类型以 <see cref="ISortableEntity.DisplayOrder"/> 排序的
-        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.Index"/>, 
+        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.CTELevel"/>, 
         /// 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表(该树可以指定节点开始, 并可以指定正向小于等于(但不包含)节点最大层数. 当 <paramref name="parentId"/> 为 null时, 
         /// 会查找树的最顶级结果节点(这意味着该获取的列表会去除 ParentId 的值可以等于自己的当前菜单Id, 及无 ParentId 的值的树型节点, 即: 该列表可能包含最顶级的节点). 当 <paramref name="maxLevel"/> 为 null 时, 
         /// 可以获取当前<typeparamref name="TTreeEntity"/>类型的树的所有数据节点. 注意: 自动筛选软删除, 为 false 时, 级联查询仍然可以查询到其下级软删除的所有实体(因为该表tree可能存储着未软删除的实体, 以及 siblings 节点等); 
@@ -337,7 +334,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
         /// <summary>
         /// 通过 CTE 获取 <see cref="ISortableEntity"/> 类型以 <see cref="ISortableEntity.DisplayOrder"/> 排序的
-        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.Index"/>, 
+        ///  树的模拟的副本父子节点临时连接关系列表并对父节点树的每层、子节点树的每层(dfs层)生成它们@的值@：<see cref="EntityCTEResult{TEntity}.CTELevel"/>, 
         /// 返回<see cref="EntityCTEResult{TEntity}"/>类型的列表(该树可以指定节点开始, 并可以指定正向小于等于(但不包含)节点最大层数. 当 <paramref name="parentId"/> 为 null时, 
         /// 会查找树的最顶级结果节点(这意味着该获取的列表会去除 ParentId 的值可以等于自己的当前菜单Id, 及无 ParentId 的值的树型节点, 即: 该列表可能包含最顶级的节点). 当 <paramref name="maxLevel"/> 为 null 时, 
         /// 可以获取当前<typeparamref name="TTreeEntity"/>类型的树的所有数据节点. 注意: 自动筛选软删除, 为 false 时, 级联查询仍然可以查询到其下级软删除的所有实体(因为该表tree可能存储着未软删除的实体, 以及 siblings 节点等); 
@@ -358,8 +355,8 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // 在本方法中由调用方法获取的树，模拟 CTE 临时列表（模拟出一个临时树）：
             var simulateList = new List<EntityCTEResult<TTreeEntity>>();
             // The start value 1 matches the TKey overload, so both key types produce the same
-            // Index numbering.
-            _appendAllNodesTo2(treeList, simulateList, 1);
+            // CTELevel numbering.
+            _appendAllNodesTo(treeList, simulateList, 1);
             return simulateList;
         }
 

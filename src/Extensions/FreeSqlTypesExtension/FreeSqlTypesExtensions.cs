@@ -14,7 +14,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         /// node from fromList gets the level passed in and each child gets one more, so with level
         /// 0 a root is 0 and a grandchild is 2.
         /// </summary>
-        private static void _appendAllNodesTo2<TTreeEntity>(IList<TTreeEntity> fromList,
+        private static void _appendAllNodesTo<TTreeEntity>(IList<TTreeEntity> fromList,
             IList<EntityCTEResult<TTreeEntity>> toList, int level) where TTreeEntity : IEntity, ITreeEntity<TTreeEntity>
         {
             foreach (var node in fromList)
@@ -24,7 +24,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 {
                     // Childs is cast to IList, so this step needs the collection to really be a
                     // list.
-                    _appendAllNodesTo2((IList<TTreeEntity>)node.Childs, toList, level + 1);
+                    _appendAllNodesTo((IList<TTreeEntity>)node.Childs, toList, level + 1);
                     // Childs is cleared after its nodes are copied out, so each entity ends up in
                     // the flat list only once and no longer holds its subtree. The entities passed
                     // in are changed in place.
