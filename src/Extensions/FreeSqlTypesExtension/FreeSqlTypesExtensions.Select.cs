@@ -96,15 +96,15 @@ public static partial class FreeSqlTypesExtensions
         {
             // A null or empty parentId both mean top-level, so an empty string can never be
             // matched as a real ParentId.
-            return iSelect.Where(a => ((ITreeEntity<TTreeEntity>)a).ParentId == null);
+            return iSelect.Where(a => a.ParentId == null);
         }
 
         if (idCaseSensitive)
-            return iSelect.Where(a => ((ITreeEntity<TTreeEntity>)a).ParentId == parentId);
+            return iSelect.Where(a => a.ParentId == parentId);
 
         // Both sides are lowered inside the SQL, so an index on ParentId may not be used. A null
         // ParentId never equals the lowered parentId.
-        return iSelect.Where(a => ((ITreeEntity<TTreeEntity>)a).ParentId.ToLower() == parentId.ToLower());
+        return iSelect.Where(a => a.ParentId.ToLower() == parentId.ToLower());
     }
 
     /// <summary>
@@ -170,18 +170,18 @@ public static partial class FreeSqlTypesExtensions
         if (parentId.IsNullOrEmpty())
         {
             return iSelect
-                .Where(a => ((ITreeEntity<TTreeEntity>)a).ParentId == null
+                .Where(a => a.ParentId == null
                     && a.DeleterId == null);
         }
 
         if (idCaseSensitive)
             return iSelect.Where(
-                a => ((ITreeEntity<TTreeEntity>)a).ParentId == parentId
+                a => a.ParentId == parentId
                     && a.DeleterId == null);
         // Case-insensitive match done by lowering both sides, with the soft-delete filter kept in
         // the same predicate.
         return iSelect
-            .Where(a => ((ITreeEntity<TTreeEntity>)a).ParentId.ToLower() == parentId.ToLower()
+            .Where(a => a.ParentId.ToLower() == parentId.ToLower()
                 && a.DeleterId == null);
     }
 

@@ -372,7 +372,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // Only the DisplayOrder column is written for the rows in list; no other column of
             // those entities is overwritten. The task result is the affected-row count, and an
             // empty list gives 0 affected rows when the statement runs.
-            return iUpdate.SetSource(list).UpdateColumns(a => new { ((ISortableEntity)a).DisplayOrder }).ExecuteAffrowsAsync();
+            return iUpdate.SetSource(list).UpdateColumns(a => new { a.DisplayOrder }).ExecuteAffrowsAsync();
         }
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TEntity))) iSelectResult = iSelectResult.Where(a => ((ISoftDeletionEntity)a).DeleterId == null);
             // The Id is projected as long? so that an empty result gives null instead of 0.
             // Without the cast, a row whose Id is 0 could not be told apart from no row at all.
-            return iSelectResult.First(a => (long?)((IEntityWithIdKey<long>)a).Id).HasValue;
+            return iSelectResult.First(a => (long?)a.Id).HasValue;
         }
 
         /// <summary>

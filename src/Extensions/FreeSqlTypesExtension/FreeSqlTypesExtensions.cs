@@ -42,11 +42,11 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             {
                 // Rows are sorted by DisplayOrder ascending, and Id only orders rows that have the
                 // same DisplayOrder; idDescending flips just that tie-break.
-                return iSelect.OrderBy(a => ((ISortableEntity)a).DisplayOrder).OrderBy(a => ((IEntityWithIdKey<TKey>)a).Id);
+                return iSelect.OrderBy(a => a.DisplayOrder).OrderBy(a => a.Id);
             }
             else
             {
-                return iSelect.OrderBy(a => ((ISortableEntity)a).DisplayOrder).OrderByDescending(a => ((IEntityWithIdKey<TKey>)a).Id);
+                return iSelect.OrderBy(a => a.DisplayOrder).OrderByDescending(a => a.Id);
             }
         }
 
@@ -60,13 +60,13 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             {
                 // Same order as the generic overload, but the key is fixed to long through
                 // ISortableEntityWithIdKey.
-                return iSelect.OrderBy(a => ((ISortableEntity)a).DisplayOrder)
-                    .OrderBy(a => ((IEntityWithIdKey<long>)a).Id);
+                return iSelect.OrderBy(a => a.DisplayOrder)
+                    .OrderBy(a => a.Id);
             }
             else
             {
-                return iSelect.OrderBy(a => ((ISortableEntity)a).DisplayOrder)
-                    .OrderByDescending(a => ((IEntityWithIdKey<long>)a).Id);
+                return iSelect.OrderBy(a => a.DisplayOrder)
+                    .OrderByDescending(a => a.Id);
             }
         }
 
@@ -142,11 +142,11 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 //默认按ID降序排序，性能比创建时间要好  2022-06-14
                 if (defaultDescending)
                 {
-                    iSelect = iSelect.OrderByDescending(a => ((IEntityWithIdKey<TKey>)a).Id);
+                    iSelect = iSelect.OrderByDescending(a => a.Id);
                 }
                 else
                 {
-                    iSelect = iSelect.OrderBy(a => ((IEntityWithIdKey<TKey>)a).Id);
+                    iSelect = iSelect.OrderBy(a => a.Id);
                 }
             }
             return iSelect;
