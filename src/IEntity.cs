@@ -16,8 +16,8 @@ namespace LorvoVio.EntityBase
         {
             // Uses the cached property list so that trimming many entities avoids repeated
             // reflection.
-            var p = this.GetType().GetCachedProperties();
-            foreach (var prop in p)
+            var properties = this.GetType().GetCachedProperties();
+            foreach (var prop in properties)
             {
                 // Only writable string properties are touched; read-only and non-string ones are
                 // left as they are.
@@ -27,9 +27,9 @@ namespace LorvoVio.EntityBase
 
                 // Writes only when trimming shortened the value, e.g. " ab " to "ab", which avoids
                 // needless setter calls; null values are skipped.
-                if (old?.Trim() is string ns && ns.Length < old?.Length)
+                if (old?.Trim() is string trimmed && trimmed.Length < old?.Length)
                 {
-                    prop.SetValueByCachedSetter(this, ns);
+                    prop.SetValueByCachedSetter(this, trimmed);
                 }
             }
         }

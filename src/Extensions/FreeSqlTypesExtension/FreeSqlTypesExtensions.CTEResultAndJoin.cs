@@ -76,8 +76,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
             if (!getSoftDeletedEntries)
             {
-                var type = typeof(TTreeEntity);
-                if (typeof(ISoftDeletionEntity).IsAssignableFrom(type))
+                if (typeof(ISoftDeletionEntity).IsAssignableFrom(typeof(TTreeEntity)))
                 {
                     // The soft-deletion filter is added after AsTreeCte, so it applies to the rows
                     // the tree query returns rather than to the start condition. A node whose
@@ -326,9 +325,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
             // The whole tree query is embedded as a derived table and joined on its Id column. The
             // name is quoted for the current database, so an entity whose key column is not named
             // "Id" will fail at execution time.
-            var treeSql = $"({curSelect.ToSql()}) {treeSqlAlias} on {colToJoin} = {treeSqlAlias}.{fsql.QuoteSqlName("Id")}";
-
-            return treeSql;
+            return $"({curSelect.ToSql()}) {treeSqlAlias} on {colToJoin} = {treeSqlAlias}.{fsql.QuoteSqlName("Id")}";
         }
 
 
@@ -451,9 +448,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
             // This is the same derived-table shape as the keyed overload. colToJoin and
             // treeSqlAlias are copied into the SQL text unchanged.
-            var treeSql = $"({curSelect.ToSql()}) {treeSqlAlias} on {colToJoin} = {treeSqlAlias}.{fsql.QuoteSqlName("Id")}";
-
-            return treeSql;
+            return $"({curSelect.ToSql()}) {treeSqlAlias} on {colToJoin} = {treeSqlAlias}.{fsql.QuoteSqlName("Id")}";
         }
 
         #endregion

@@ -60,8 +60,7 @@ namespace LorvoVio.EntityBase.Extensions.More
             // values keep their clock time and are labelled Local.
             if (EntityHelper.EntityDateTimeKind == DateTimeKind.Utc)
             {
-                var lt = DateTime.SpecifyKind(entityDateTime, DateTimeKind.Utc).ToLocalTime();
-                return lt;
+                return DateTime.SpecifyKind(entityDateTime, DateTimeKind.Utc).ToLocalTime();
             }
 
             return DateTime.SpecifyKind(entityDateTime, DateTimeKind.Local);
