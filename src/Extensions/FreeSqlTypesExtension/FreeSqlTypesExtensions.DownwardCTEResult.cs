@@ -32,11 +32,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
 
             var queryResult = await iSelect.OrderBy("a.cte_path")
                 .ToListAsync(a => new { entity = a, level = Convert.ToInt32("a.cte_level") });
-            var cteResult = queryResult.ConvertAll(p =>
-            {
-                return new EntityCTEResult<TTreeEntity> { Entity = p.entity, CTELevel = p.level + 1 };
-            });
-            return cteResult;
+            return queryResult.ConvertAll(p => new EntityCTEResult<TTreeEntity> { Entity = p.entity, CTELevel = p.level + 1 });
         }
     }
 }

@@ -71,7 +71,7 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                 iSelect = iSelect.Where($"a.cte_level < {maxLevel}");
             }
 
-            var result = (await iSelect.OrderBy("a.cte_path")
+            return (await iSelect.OrderBy("a.cte_path")
                                     .ToListAsync(a => new
                                     {
                                         entity = a,
@@ -82,8 +82,6 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
                         Entity = p.entity,
                         CTELevel = p.level + 1,
                     });
-
-            return result;
         }
 
         /// <param name="noRootNameInNamePath">
@@ -100,14 +98,12 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         {
             iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath<TTreeEntity, TKey>(parentId, pathSeparator, maxLevel, getSoftDeletedEntries);
 
-            var result = (await iSelect.ToListAsync(a => new
+            return (await iSelect.ToListAsync(a => new
                                     {
                                         entity = a,
                                         path = "a.cte_path"
                                     }))
                     .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
-
-            return result;
         }
 
         async static public Task<List<TTreeEntity>> GetEntityHierarchyWithNamePathAsync<TTreeEntity>(this ISelect<TTreeEntity> iSelect,
@@ -121,14 +117,12 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         {
             iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath(parentId, pathSeparator, maxLevel, getSoftDeletedEntries, idCaseSensitive);
 
-            var result = (await iSelect.ToListAsync(a => new
+            return (await iSelect.ToListAsync(a => new
             {
                 entity = a,
                 path = "a.cte_path"
             }))
                     .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, noRootNameInNamePath));
-
-            return result;
         }
 
     }

@@ -48,14 +48,12 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         {
             iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath<TTreeEntity, TKey>(parentId, pathSeparator, maxLevel, getSoftDeletedEntries);
 
-            var result = (await iSelect.ToListAsync(a => new
+            return (await iSelect.ToListAsync(a => new
             {
                 entity = a,
                 path = "a.cte_path"
             }))
                     .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, false));
-
-            return result;
         }
         
         async static public Task<List<TTreeEntity>> GetEntityHierarchyAsync<TTreeEntity>(this ISelect<TTreeEntity> iSelect,
@@ -69,14 +67,12 @@ namespace LorvoVio.EntityBase.Extensions.FreeSqlTypesExtension
         {
             iSelect = iSelect.SelectSelfAndChildrenRecursiveWithNamePath(parentId, pathSeparator, maxLevel, getSoftDeletedEntries, idCaseSensitive ?? true);
 
-            var result = (await iSelect.ToListAsync(a => new
+            return (await iSelect.ToListAsync(a => new
             {
                 entity = a,
                 path = "a.cte_path"
             }))
                     .ConvertAll(p => _setNamePath(p.entity, p.path, pathSeparator, false));
-
-            return result;
         }
     }
 }
